@@ -161,6 +161,7 @@ public class BodyPartController : MonoBehaviour
         if (this.Part_Parent.transform.childCount == 0) return;
 
         this.Part_Parent.SetActive(true);
+        StartCoroutine(Part_Explore_Delay(3f));
         if (this.SpriteRenders_Hide.Length > 0)
         {
             for (int i = 0; i < this.SpriteRenders_Hide.Length; i++)

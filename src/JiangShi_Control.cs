@@ -241,7 +241,7 @@ public class JiangShi_Control : MonoBehaviour
 
             case 9:
 
-                bodyList[8].isCutted = true;
+                bodyList[9].isCutted = true;
 
                 break;
 
