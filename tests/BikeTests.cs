@@ -3,7 +3,6 @@ using Xunit;
 
 public class BikeTests : Scene
 {
-    readonly GameObject ground = Make("Ground", null, 9);
     readonly AudioClip riding = new AudioClip(), freeSpin = new AudioClip(), falling = new AudioClip();
 
     BikeController Bike(int number = 1)

@@ -3,7 +3,6 @@ using Xunit;
 
 public class DadSonTests : Scene
 {
-    readonly GameObject ground = Make("Ground", null, 9);
     readonly PlayerControll_An dad;
     readonly WheelsControl drive;
     readonly HingeJoint2D[] wheels;

@@ -3,7 +3,6 @@ using Xunit;
 
 public class JiangShiTests : Scene
 {
-    readonly GameObject ground = Make("Ground", null, 9);
     readonly JiangShi_Control figure;
     readonly Rigidbody2D body;
     readonly CheckForGround feet;

@@ -15,7 +15,7 @@ public abstract class Scene
     protected readonly MenuManager menu;
     protected readonly SoundManager sound;
     protected readonly CameraFollow1 follow;
-    protected readonly GameObject panelPause, panelVictory, panelUI;
+    protected readonly GameObject panelPause, panelVictory, panelUI, ground;
 
     protected Scene()
     {
@@ -51,6 +51,7 @@ public abstract class Scene
         cam.AddComponent<ShakeCamera>();
         follow = cam.AddComponent<CameraFollow1>();
         follow.target = Make("Start Point").transform;
+        ground = Make("Ground", null, 9);
     }
 
     static GameObject Panel(MenuManager menu, string name, bool active)

@@ -3,7 +3,6 @@ using Xunit;
 
 public class SegwayTests : Scene
 {
-    readonly GameObject ground = Make("Ground", null, 9);
     readonly PlayerController rider;
     readonly Rigidbody2D segway;
     readonly HingeJoint2D wheel;

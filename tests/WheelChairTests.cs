@@ -3,7 +3,6 @@ using Xunit;
 
 public class WheelChairTests : Scene
 {
-    readonly GameObject ground = Make("Ground", null, 9);
     readonly WheelChair_Control chair;
     readonly Rigidbody2D body;
     readonly GameObject rocket, bloodEffect;
