@@ -34,8 +34,7 @@ public abstract class Scene
         Make("Revive_Manager").AddComponent<Revive_Manager>();
         GameObject soundObj = Make("SoundManager");
         soundObj.AddComponent<AudioSource>();
-        Make("Music").transform.parent = soundObj.transform;
-        soundObj.transform.GetChild(0).gameObject.AddComponent<AudioSource>();
+        Make("Music", soundObj).AddComponent<AudioSource>();
         sound = soundObj.AddComponent<SoundManager>();
 
         menu = Make("MenuManager").AddComponent<MenuManager>();
