@@ -2,7 +2,8 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// Shakes the object it sits on, the camera, by small offsets for a short time, then puts it back.
+/// Shakes the object it sits on, the camera, by small offsets about wherever it is for a short time,
+/// then takes them back, so overlapping shakes and a running follow leave it where it would be.
 /// </summary>
 public class ShakeCamera : MonoBehaviour
 {
@@ -24,14 +25,16 @@ public class ShakeCamera : MonoBehaviour
 
     IEnumerator Shake()
     {
-        Vector3 pos_old = transform.localPosition;
+        Vector3 shake_Offset = Vector3.zero;
         float timer = 0;
         while (timer < shake_Time)
         {
-            transform.localPosition = pos_old + new Vector3(Random.Range(-1f, 1f), Random.Range(-1f, 1f), 0) * shake_Amount;
+            Vector3 next = new Vector3(Random.Range(-1f, 1f), Random.Range(-1f, 1f), 0) * shake_Amount;
+            transform.localPosition += next - shake_Offset;
+            shake_Offset = next;
             timer += Time.deltaTime;
             yield return null;
         }
-        transform.localPosition = pos_old;
+        transform.localPosition -= shake_Offset;
     }
 }

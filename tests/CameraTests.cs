@@ -50,14 +50,27 @@ public class CameraTests : Scene
     }
 
     [Fact]
-    public void A_Multi_Trigger_with_isShake_Camera_shakes_the_camera_and_puts_it_back()
+    public void A_Multi_Trigger_with_isShake_Camera_shakes_the_camera_and_puts_it_back_overlapping_or_following()
     {
         follow.enabled = false;
         follow.transform.position = new Vector3(2, 3, 0);
         Multi_Trigger trigger = Add<Multi_Trigger>(Make("Trigger"), "isShake_Camera", true);
         Send(trigger, "OnTriggerEnter2D", Hit("Part", 8));
+        Send(trigger, "OnTriggerEnter2D", Hit("Part", 8));
         Assert.NotEqual(new Vector3(2, 3, 0), follow.transform.position);
+        Host.Step(5);
+        Send(trigger, "OnTriggerEnter2D", Hit("Part", 8));
         Host.Step(20);
-        Assert.Equal(new Vector3(2, 3, 0), follow.transform.position);
+        Assert.Equal(2, follow.transform.position.x, 4);
+        Assert.Equal(3, follow.transform.position.y, 4);
+
+        // Shaken while it eases toward (20, 0) by a tenth a frame, it goes on as if unshaken.
+        Host.Set(follow, "cameraSpeed", 5f);
+        follow.target.position = new Vector3(19, -7.5f, 0);
+        follow.enabled = true;
+        Send(trigger, "OnTriggerEnter2D", Hit("Part", 8));
+        Host.Step(35);
+        float left = (float)System.Math.Pow(0.9, 35);
+        Assert.True(Vector3.Distance(new Vector3(20 - 18 * left, 3 * left, 0), follow.transform.position) < 0.05f);
     }
 }
