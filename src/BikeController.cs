@@ -285,6 +285,8 @@ public class BikeController : MonoBehaviour
         else if (backTire.GetComponent<Rigidbody2D>().velocity.magnitude <= 10)
         {
             GetComponent<AudioSource>().Stop();
+            freeSpinSoundIsPlaying = false;
+            ridingSoundIsPlaying = false;
         }
         else if (backTire.GetComponent<Rigidbody2D>().velocity.magnitude >= 10
             && !groundChecker.isOnGroundCheck() && !freeSpinSoundIsPlaying)

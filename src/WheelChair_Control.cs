@@ -192,7 +192,7 @@ public class WheelChair_Control : MonoBehaviour
 			case 9://R_Leg2
 				bodyList[9].Cut_Out();
 				bodyList[9].myHingeJoints[0].enabled = false;
-				bodyList[10].myHingeJoints[1].enabled = false;
+				bodyList[9].myHingeJoints[1].enabled = false;
 				bodyList[11].mySpringJoints[1].enabled = false;
 
 				isLeg_out_R = true;

@@ -141,6 +141,8 @@ public class BikeTests : Scene
         Assert.False(audio.isPlaying);
 
         tire.velocity = new Vector2(12, 0);
+        Host.Step(10);
+        Assert.True(audio.isPlaying);
         bike.stopSounds();
         Host.Step(20);
         Assert.False(audio.isPlaying);

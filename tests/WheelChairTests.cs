@@ -116,5 +116,8 @@ public class WheelChairTests : Scene
         Land(parts[1], ground, 35);
         Assert.True(parts[1].isCutted);
         Assert.True(game.isGameOver);
+        chair.TouchEnemy(9);
+        Assert.False(parts[9].myHingeJoints[1].enabled);
+        Assert.True(parts[10].myHingeJoints[1].enabled);
     }
 }
