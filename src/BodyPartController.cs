@@ -93,7 +93,7 @@ public class BodyPartController : MonoBehaviour
         isCutted = true;
         // No cry is played once the game is over or while the parent is tagged "Finish", meaning
         // the part already sits under a finished body.
-        if (!GameManager.instance.isGameOver && this.transform.parent.tag != "Finish") SoundManager.instance.sound(PlayerController.instance.Ahh_Clips[5]);
+        if (!GameManager.instance.isGameOver && this.transform.parent.tag != "Finish") SoundManager.instance.sound(myClip);
         if (this.objShows.Length > 0)
         {
             foreach (GameObject item in this.objShows)

@@ -59,6 +59,12 @@ public class CheckForGround : MonoBehaviour
                 vol = other.relativeVelocity.magnitude / 20.0f;
                 isSoundTouch_enable = true;
             }
+            else
+            {
+                // A soft landing ends the air time too, so the next take-off is timed afresh.
+                time_sound_touch_timer = 0.0f;
+                isSoundTouch_Count_enable = false;
+            }
         }
     }
 

@@ -135,17 +135,19 @@ public class JiangShi_Control : MonoBehaviour
 
         if ((ArrowCount > ArrowToDie) && !GameManager.instance.isGameOver)
         {
-            // Index 3 is used for death and index 0 for a survived hit, so Ahh_Clips needs at
-            // least four entries.
-            SoundManager.instance.sound(Ahh_Clips[3]);
-
             // Only while isBlood is false does an arrow death also break the body apart, with
-            // blood at bodyList[1].
+            // blood at bodyList[1]; TouchEnemy_NoBloods plays the death scream itself.
             if (!isBlood)
             {
                 print("Arrow killed me");
                 GameManager.instance.ShowBlood_Created(bodyList[1].transform.position);
                 TouchEnemy_NoBloods(0);
+            }
+            else
+            {
+                // Index 3 is used for death and index 0 for a survived hit, so Ahh_Clips needs at
+                // least four entries.
+                SoundManager.instance.sound(Ahh_Clips[3]);
             }
             GameManager.instance.Gameover();
             return;

@@ -348,6 +348,7 @@ public class PlayerControll_An : MonoBehaviour
                 bodyList[7].Part_Explore();
 
                 isLeg_out_L = true;
+                checkCut_All_Arm_Leg();
                 break;
 
             case 8:
@@ -363,6 +364,7 @@ public class PlayerControll_An : MonoBehaviour
                 bodyList[9].Part_Explore();
 
                 isLeg_out_R = true;
+                checkCut_All_Arm_Leg();
                 break;
 
             //explore all

@@ -16,8 +16,7 @@ public class Son_Controll : MonoBehaviour
 
     private void OnJointBreak2D(Joint2D brokenJoint)
     {
-        // isBreak is only set 3 seconds after a break, so another break or hit within that window
-        // runs After_Break again.
+        // isBreak is set by the first break or hit, so later ones do not run After_Break again.
         if (isBreak) return;
 
         print("SonControl _ Breaked");
@@ -28,6 +27,7 @@ public class Son_Controll : MonoBehaviour
     private void After_Break()
     {
         print("SonControll _ after break");
+        isBreak = true;
         Sound_Random_Ahh_Clips();
         StartCoroutine(Delay_After_Break(3f));
         
@@ -48,8 +48,6 @@ public class Son_Controll : MonoBehaviour
             // Clip 6 plays only while the game is still running.
             SoundManager.instance.sound(PlayerControll_An.instance.Ahh_Clips[6]);
         }
-        
-        isBreak = true;
 
         // bodyList[12] is freed one second later, 4 seconds after the break in all.
         StartCoroutine(Ghe_roi());

@@ -82,13 +82,16 @@ public class WheelChair_Control : MonoBehaviour
 
 		if ((ArrowCount > ArrowToDie) && !GameManager.instance.isGameOver)
 		{
-			SoundManager.instance.sound(Ahh_Clips[3]);
-
+			// Without blood, TouchEnemy_NoBloods plays the death scream itself.
 			if (!isBlood)
 			{
 				print("Arrow killed me");
 				GameManager.instance.ShowBlood_Created(bodyList[1].transform.position);
 				TouchEnemy_NoBloods(0);
+			}
+			else
+			{
+				SoundManager.instance.sound(Ahh_Clips[3]);
 			}
 			GameManager.instance.Gameover();
 			return;

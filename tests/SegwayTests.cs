@@ -86,7 +86,7 @@ public class SegwayTests : Scene
         Hit(3, "Enemy");
         Assert.True(parts[3].isCutted);
         Assert.False(parts[3].myHingeJoints[0].enabled);
-        Assert.Same(rider.Ahh_Clips[5], sound.GetComponent<AudioSource>().lastOneShot);
+        Assert.Same(rider.Ahh_Clips[3], sound.GetComponent<AudioSource>().lastOneShot);
         Assert.NotNull(GameObject.FindWithTag("BloodCreate"));
         Hit(9, "Enemy");
         Assert.False(game.isGameOver);
