@@ -72,14 +72,14 @@ public class BikeController : MonoBehaviour
         {
             // After a crash no drive, brake or lean is applied, so the bike only moves under
             // physics.
-            accelerateFunction2();
+            accelerateFunction();
             brakeFunction();
             leanBackFunction();
             leanForwardFunction();
         }
     }
 
-    private void accelerateFunction2()
+    private void accelerateFunction()
     {
         JointMotor2D tmpMotor = pider.motor;
 
@@ -209,42 +209,42 @@ public class BikeController : MonoBehaviour
 
     private void showSelectedBike()
     {
-        int tmp;
-        GameObject tmpObj = gameObject;
+        int selectedBike;
+        GameObject selectedBikeObj = gameObject;
         if (PlayerPrefs.HasKey("selectedBike"))
         {
-            tmp = PlayerPrefs.GetInt("selectedBike");
+            selectedBike = PlayerPrefs.GetInt("selectedBike");
         }
         else
         {
-            tmp = 1;
+            selectedBike = 1;
         }
 
         // Already the selected model, so keep it. With no saved choice, model 1 is used.
-        if (myBikeNumber == tmp)
+        if (myBikeNumber == selectedBike)
         {
             return;
         }
 
-        // A stored value other than 1 to 3 keeps tmpObj as this object, so the copied settings
+        // A stored value other than 1 to 3 keeps selectedBikeObj as this object, so the copied settings
         // land on itself and it is then destroyed.
-        switch (tmp)
+        switch (selectedBike)
         {
             case 1:
-                tmpObj = Instantiate(bike1, gameObject.transform.position, Quaternion.identity) as GameObject;
+                selectedBikeObj = Instantiate(bike1, gameObject.transform.position, Quaternion.identity) as GameObject;
                 break;
 
             case 2:
-                tmpObj = Instantiate(bike2, gameObject.transform.position, Quaternion.identity) as GameObject;
+                selectedBikeObj = Instantiate(bike2, gameObject.transform.position, Quaternion.identity) as GameObject;
                 break;
 
             case 3:
-                tmpObj = Instantiate(bike3, gameObject.transform.position, Quaternion.identity) as GameObject;
+                selectedBikeObj = Instantiate(bike3, gameObject.transform.position, Quaternion.identity) as GameObject;
                 break;
         }
         // Tuning set on this scene object is copied to the new model so it overrides the model's
         // own values.
-        BikeController bikeController = tmpObj.GetComponent<BikeController>();
+        BikeController bikeController = selectedBikeObj.GetComponent<BikeController>();
         bikeController.maxMotorSpeed = maxMotorSpeed;
         bikeController.maxBackTireTorque = maxBackTireTorque;
         bikeController.maxPiderSpeed = maxPiderSpeed;

@@ -205,16 +205,16 @@ public class BodyPartControll_An : MonoBehaviour
             }
         }
 
-        Vector3 _Vector3 = Vector3.zero;
+        Vector3 randomVector = Vector3.zero;
 
         for (int i = 0; i < Part_Parent.transform.childCount; i++)
         {
             // y is 0..1, so pieces fly sideways or upward, never down. Normalizing gives every
             // piece the same force of Force_Explore_Part_Parent: (0.3, 0.4) becomes (0.6, 0.8).
-            _Vector3 = new Vector3(Random.Range(-1f, 1f), Random.Range(0f, 1f), 0f);
-            _Vector3 = Vector3.Normalize(_Vector3);
+            randomVector = new Vector3(Random.Range(-1f, 1f), Random.Range(0f, 1f), 0f);
+            randomVector = Vector3.Normalize(randomVector);
             // Every child of Part_Parent needs a Rigidbody2D.
-            Part_Parent.transform.GetChild(i).GetComponent<Rigidbody2D>().AddForce(_Vector3 * (Force_Explore_Part_Parent), ForceMode2D.Force);
+            Part_Parent.transform.GetChild(i).GetComponent<Rigidbody2D>().AddForce(randomVector * (Force_Explore_Part_Parent), ForceMode2D.Force);
         }
     }
 

@@ -185,19 +185,19 @@ public class GameManager : MonoBehaviour
     public static void Disable_All_Scripts_On_Child(GameObject _objTo_Kill)
     {
         print("Disable_All_Scripts_On_Child: " + _objTo_Kill.name);
-        X_Script_On_Child(_objTo_Kill);
+        Disable_Scripts_On_Child(_objTo_Kill);
         foreach (Transform _trans in _objTo_Kill.transform)
         {
-            X_Script_On_Child(_trans.gameObject);
+            Disable_Scripts_On_Child(_trans.gameObject);
 
             foreach (Transform _trans2 in _trans)
             {
-                X_Script_On_Child(_trans2.gameObject);
+                Disable_Scripts_On_Child(_trans2.gameObject);
             }
         }
     }
 
-    public static void X_Script_On_Child(GameObject _objTo_Kill)
+    public static void Disable_Scripts_On_Child(GameObject _objTo_Kill)
     {
         foreach (Transform _trans in _objTo_Kill.transform)
         {

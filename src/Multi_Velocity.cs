@@ -51,7 +51,7 @@ public class Multi_Velocity : MonoBehaviour {
             if (!checkUp)
             {
                 checkUp = true;
-                Gogo();
+                Go();
             }
         }
         else if (myPos.y > TargetPos.position.y)
@@ -59,7 +59,7 @@ public class Multi_Velocity : MonoBehaviour {
             if (checkUp)
             {
                 checkUp = false;
-                Gogo();
+                Go();
             }
         }
 
@@ -69,7 +69,7 @@ public class Multi_Velocity : MonoBehaviour {
             if (checkLeft)
             {
                 checkLeft = false;
-                Gogo();
+                Go();
             }
         }
         else if (myPos.x > TargetPos.position.x)
@@ -77,7 +77,7 @@ public class Multi_Velocity : MonoBehaviour {
             if (!checkLeft)
             {
                 checkLeft = true;
-                Gogo();
+                Go();
             }
         }
 
@@ -86,7 +86,7 @@ public class Multi_Velocity : MonoBehaviour {
         myPos = TargetPos.position;
     }
 
-    void Gogo()
+    void Go()
     {
         // With isUp and isLeft both set, the left pass runs second and overwrites the up pass on
         // the same objects.
