@@ -231,15 +231,15 @@ public class BikeController : MonoBehaviour
         switch (selectedBike)
         {
             case 1:
-                selectedBikeObj = Instantiate(bike1, gameObject.transform.position, Quaternion.identity) as GameObject;
+                selectedBikeObj = Instantiate(bike1, gameObject.transform.position, Quaternion.identity);
                 break;
 
             case 2:
-                selectedBikeObj = Instantiate(bike2, gameObject.transform.position, Quaternion.identity) as GameObject;
+                selectedBikeObj = Instantiate(bike2, gameObject.transform.position, Quaternion.identity);
                 break;
 
             case 3:
-                selectedBikeObj = Instantiate(bike3, gameObject.transform.position, Quaternion.identity) as GameObject;
+                selectedBikeObj = Instantiate(bike3, gameObject.transform.position, Quaternion.identity);
                 break;
         }
         // Tuning set on this scene object is copied to the new model so it overrides the model's

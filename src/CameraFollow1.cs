@@ -69,10 +69,7 @@ public class CameraFollow1 : MonoBehaviour
 
         // The lerp factor is cameraSpeed * deltaTime; at speed 5 and 60 fps the camera closes
         // about 8% of the gap each frame.
-        Vector3 pos = Vector3.Lerp(transform.position, targetPos, Time.deltaTime * cameraSpeed);
-
-
-        transform.position = pos;
+        transform.position = Vector3.Lerp(transform.position, targetPos, Time.deltaTime * cameraSpeed);
     }
 
 

@@ -45,7 +45,7 @@ public class Enemy_drag : MonoBehaviour
     private void OnTriggerEnter2D(Collider2D other)
     {
         // Only layer-8 colliders grab; Baby and BikeBody tags are ignored.
-        if (other.gameObject.layer != 8 || other.tag == ("Baby") || other.tag == ("BikeBody"))
+        if (other.gameObject.layer != 8 || other.tag == "Baby" || other.tag == "BikeBody")
         {
             return;
         }

@@ -171,8 +171,7 @@ public class GameManager : MonoBehaviour
         }
         // JointAngleLimits2D is a struct, so it must be copied, edited and assigned back for the
         // change to take effect.
-        JointAngleLimits2D limits;
-        limits = _myHingeJoint.limits;
+        JointAngleLimits2D limits = _myHingeJoint.limits;
         limits.min = _min;
         limits.max = _max;
         _myHingeJoint.limits = limits;
@@ -204,8 +203,7 @@ public class GameManager : MonoBehaviour
             // The "Died" name makes CameraFollow1 stop tracking this object and return to its
             // first target.
             _trans.name = "Died";
-            MonoBehaviour[] _Script2 = _trans.GetComponents<MonoBehaviour>();
-            foreach (MonoBehaviour _Script in _Script2)
+            foreach (MonoBehaviour _Script in _trans.GetComponents<MonoBehaviour>())
             {
                 _Script.enabled = false;
             }

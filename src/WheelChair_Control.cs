@@ -303,8 +303,7 @@ public class WheelChair_Control : MonoBehaviour
 	{
 		// The upper bound is exclusive, so 0 to 3 pick one of the four cut-off limb ids with equal
 		// odds.
-		int ran = Random.Range(0, 4);
-		switch (ran)
+		switch (Random.Range(0, 4))
 		{
 			case 0:
 				TouchEnemy(3);
