@@ -226,8 +226,8 @@ public class BikeController : MonoBehaviour
             return;
         }
 
-        // A stored value other than 1 to 3 keeps selectedBikeObj as this object, so the copied settings
-        // land on itself and it is then destroyed.
+        // A stored value other than 1 to 3 keeps selectedBikeObj as this object, so the copied
+        // settings land on itself and it is then destroyed.
         switch (selectedBike)
         {
             case 1:
